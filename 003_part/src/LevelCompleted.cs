@@ -49,10 +49,10 @@ public class LevelCompleted : MonoBehaviour {
 	}	
 
 	public void nextMissionClicked(){
-		// Worked numbers: levelSelected 15 becomes 16 above and is capped back to 15 here, so Next
-		// reloads that level.
-		if (levelCleared > 15) {
-			levelCleared = 15;
+		// Worked numbers: levelSelected 10, the last level, becomes 11 above and is capped back to 10
+		// here, so Next reloads that level.
+		if (levelCleared > 10) {
+			levelCleared = 10;
 		}
 
 		PlayerPrefs.SetInt ("levelSelected", levelCleared);

@@ -15,8 +15,8 @@ public class MainGameUIManager : MonoBehaviour {
 		GameObject.Find ("MusicManager").GetComponent<MusicManager>().pauseMusic ();
 
 		// Worked numbers: a stored level time of 90 shows as "01:30".
-		string minutes = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetInt ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  / 60)).ToString("00"); 
-		string seconds = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetInt ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  % 60)).ToString("00");
+		string minutes = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetFloat ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  / 60)).ToString("00"); 
+		string seconds = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetFloat ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  % 60)).ToString("00");
 		string displayTime = minutes+ ":" + seconds;
 		timeRemaining.text = displayTime;
 		timer = PlayerPrefs.GetFloat ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time");
