@@ -327,7 +327,11 @@ public class JobTests
     {
         PlayerPrefs.SetInt ("inAppPurchased", 1);
         PlayerPrefs.Save ();
-        var printed = Launch () + Run ("press PlayPressed", "press showBannerAd", "press showInterstitialAd");
+        // What earlier starts left cached is used up, so that the rewarded video falls through to AdMob.
+        ChartboostSDK.Chartboost.showRewardedVideo (ChartboostSDK.CBLocation.Default);
+        UnityEngine.Advertisements.Advertisement.Show ("rewardedVideo");
+        AppTrackerUnitySDK.AppTrackerAndroid.loadModule ("video");
+        var printed = Launch () + Run ("press PlayPressed", "press showBannerAd", "press showInterstitialAd", "press showRewardedVideo");
         foreach (var service in new[] { "Unity Ads", "Chartboost", "Leadbolt", "AdMob", "AdColony" }) Assert.DoesNotContain (service, printed);
         Assert.Contains ("Flurry: session YOUR_FLURRY_ID", printed);
         Assert.Contains ("Flurry: event shot", Run ("press logEvent shot"));

@@ -56,6 +56,7 @@ public class AdsInappManager : MonoBehaviour {
 		// callbacks are set up once per session.
 		if(instance){
 			DestroyImmediate(gameObject); 
+			return;
 		}else{
 			DontDestroyOnLoad(gameObject);
 			instance = this;
@@ -195,8 +196,9 @@ public class AdsInappManager : MonoBehaviour {
 
 		};
 
-		// Opening or closing clears the flag. showAdColonyVideoAd has already requested the next
-		// ad, and OnRequestInterstitial sets the flag again when it arrives.
+		// Opening clears the flag, and closing clears it unless a newer ad arrived meanwhile.
+		// showAdColonyVideoAd has already requested the next ad, and OnRequestInterstitial sets the
+		// flag again when it arrives.
 		AdColony.Ads.OnOpened += (AdColony.InterstitialAd ad_) =>
 		{
 			isAdcolonyInterstitialAvailable = false;
@@ -205,7 +207,8 @@ public class AdsInappManager : MonoBehaviour {
 
 		AdColony.Ads.OnClosed += (AdColony.InterstitialAd ad_) =>
 		{
-			isAdcolonyInterstitialAvailable = false;
+			if (Ad == ad_)
+				isAdcolonyInterstitialAvailable = false;
 
 		};
 
@@ -213,6 +216,7 @@ public class AdsInappManager : MonoBehaviour {
 		{
 			Ad = null;
 			isAdcolonyInterstitialAvailable = false;
+			cacheAdColonyInterstitialAd ();
 
 		};
 
@@ -513,15 +517,17 @@ public class AdsInappManager : MonoBehaviour {
 
 	}
 	private void fetchAdmobRewardedVideo(){
-		// RewardBasedVideoAd.Instance is a singleton, so each fetch reloads the same object.
+		// RewardBasedVideoAd.Instance is a singleton, so each fetch reloads the same object and
+		// keeps one reward handler on it.
 		admobRewardedVideo = RewardBasedVideoAd.Instance;
 		AdRequest request = new AdRequest.Builder().Build();
 		admobRewardedVideo.LoadAd (request,admobRewardedVideoId);
+		admobRewardedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
 		admobRewardedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
 	}
 
 	private bool isAdmobRewardedVideoAvailable(){
-		return admobRewardedVideo.IsLoaded();
+		return admobRewardedVideo != null && admobRewardedVideo.IsLoaded();
 	}
 	private bool isAdmobVideoInterstitialAvailable(){
 		return admobVideoInterstitial.IsLoaded();
