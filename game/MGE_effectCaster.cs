@@ -39,8 +39,6 @@ public class MGE_effectCaster : MonoBehaviour
     public virtual void Update()
     {
 
-        bool t = true;//existed for testing purposes.
-
         //decrease cooldowns over time.
         if (cooldown > 0) cooldown -= Time.deltaTime;
         // Cooldowns only count down while positive, so they settle at zero or just below it.
@@ -51,24 +49,23 @@ public class MGE_effectCaster : MonoBehaviour
         {
 
         }
-        GameObject scriptManager = GameObject.Find ("ScriptManager");
 		// The scene needs an object named "ScriptManager" that carries a Player component. It is
 		// looked up again on every frame.
-		Player player = scriptManager.GetComponent (typeof(Player)) as Player;        //spawning new effects.
+		Player player = GameObject.Find ("ScriptManager").GetComponent<Player> ();        //spawning new effects.
         // Effects spawn only once the cooldown has run out. Adding 0.3 instead of setting it keeps
         // the time overshot in the last frame, so -0.02 becomes 0.28 and the average rate stays
         // near one volley per 0.3 seconds.
-        if (player.isFireOpen == t && cooldown <= 0)
+        if (player.isFireOpen && cooldown <= 0)
         {
             //attach a muzzle effect to the parent of this object...
-            GameObject clone3 = (GameObject)Instantiate(muzzleEffect[muzzleEffectSelected], muzzleEffectPlace.transform.position, muzzleEffectPlace.transform.rotation);
+            GameObject muzzleClone = (GameObject)Instantiate(muzzleEffect[muzzleEffectSelected], muzzleEffectPlace.transform.position, muzzleEffectPlace.transform.rotation);
             // Parenting keeps the muzzle effect on the barrel as it moves. The impact and
             // cartridge clones have no parent, so they stay where they spawned in world space.
-            clone3.transform.parent = muzzleEffectPlace.transform;
+            muzzleClone.transform.parent = muzzleEffectPlace.transform;
             //spawn impact effect on the point of raycast impact.            
-            GameObject clone = (GameObject)Instantiate(impactEffect[impactEffectSelected], moveThis.transform.position, moveThis.transform.rotation);
+            Instantiate(impactEffect[impactEffectSelected], moveThis.transform.position, moveThis.transform.rotation);
             //spawn a cartridge effect at its place, left in world space.
-            GameObject clone2 = (GameObject)Instantiate(cartridgeEffect[cartridgeEffectSelected], cartridgeEffectPlace.transform.position, cartridgeEffectPlace.transform.rotation);
+            Instantiate(cartridgeEffect[cartridgeEffectSelected], cartridgeEffectPlace.transform.position, cartridgeEffectPlace.transform.rotation);
 
             //set cooldown after effects are spawned.
             cooldown += 0.3f;
