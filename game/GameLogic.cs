@@ -48,7 +48,7 @@ public class GameLogic : MonoBehaviour
 
                 // World position goes into localPosition; these match only when the helicopter's
                 // parent is at the origin, unrotated and unscaled.
-                helicopter.transform.localPosition = new Vector3(t.position.x, t.position.y, t.position.z);
+                helicopter.transform.localPosition = t.position;
                 // yAngles is indexed by level - 1, so level 3 reads yAngles[2]; it needs an entry
                 // for every level.
                 helicopter.transform.localEulerAngles = new Vector3(t.localEulerAngles.x, yAngles[level - 1], t.localEulerAngles.z);
