@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// levelCount is a zero-based index into levelSprites, while lock keys and levelSelected are
+/// levelIndex is a zero-based index into levelSprites, while lock keys and levelSelected are
 /// one-based. Index 0 checks "level1Locked" and stores levelSelected 1.
 /// </summary>
 public class MainMenuUIManager : MonoBehaviour {
@@ -10,7 +10,7 @@ public class MainMenuUIManager : MonoBehaviour {
 	public GameObject  mainMenu, selectLevel;
 	public Image levelImage;
 	public Sprite[] levelSprites;
-	private int levelCount;
+	private int levelIndex;
 	public GameObject levelNextArrow,levelPreviousArrow;
 	public Text levelNumber,lockStatus;
 
@@ -36,21 +36,21 @@ public class MainMenuUIManager : MonoBehaviour {
 			
 		// This only clears the lock text; "LOCKED" is set only in the arrow handlers. A level
 		// unlocked while this scene is open shows as unlocked on the next frame.
-		if (PlayerPrefs.GetInt ("level" + (levelCount +  1) + "Locked") == 0) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex +  1) + "Locked") == 0) {
 			lockStatus.text = string.Empty;
 		}
 
-		// The arrows keep levelCount between 0 and 9, so levelSprites needs at least 10 entries.
+		// The arrows keep levelIndex between 0 and 9, so levelSprites needs at least 10 entries.
 		// The arrow handlers do no bounds check of their own.
-		if (levelCount == 0) {
+		if (levelIndex == 0) {
 			levelPreviousArrow.gameObject.SetActive (false);
 			levelNextArrow.gameObject.SetActive (true);
 		}
-		if (levelCount > 0 && levelCount < 9) {
+		if (levelIndex > 0 && levelIndex < 9) {
 			levelPreviousArrow.gameObject.SetActive (true);
 			levelNextArrow.gameObject.SetActive (true);
 		} 
-		if (levelCount == 9) {
+		if (levelIndex == 9) {
 			levelPreviousArrow.gameObject.SetActive (true);
 			levelNextArrow.gameObject.SetActive (false);
 		}
@@ -88,12 +88,12 @@ public class MainMenuUIManager : MonoBehaviour {
 	//Select Level UI button Functions 
 	public void SelectLevelNextArrowPressed(){
 
-		levelCount += 1;
-		levelImage.sprite = levelSprites [levelCount];
-		levelNumber.text = "LEVEL: " + (levelCount+ 1 );
+		levelIndex += 1;
+		levelImage.sprite = levelSprites [levelIndex];
+		levelNumber.text = "LEVEL: " + (levelIndex+ 1 );
 
 		// Any value other than 1, including a missing key (read as 0), shows as unlocked.
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 1) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 1) {
 			lockStatus.text = "LOCKED";
 		} else {
 			lockStatus.text = string.Empty;
@@ -101,11 +101,11 @@ public class MainMenuUIManager : MonoBehaviour {
 	}
 
 	public void SelectLevelPreviousArrowPressed(){
-		levelCount -= 1;		
-		levelImage.sprite = levelSprites [levelCount];
-		levelNumber.text = "LEVEL: " + (levelCount + 1 );
+		levelIndex -= 1;		
+		levelImage.sprite = levelSprites [levelIndex];
+		levelNumber.text = "LEVEL: " + (levelIndex + 1 );
 
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1 )+ "Locked") == 1) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1 )+ "Locked") == 1) {
 			lockStatus.text = "LOCKED";
 		} else {
 			lockStatus.text = string.Empty;
@@ -127,11 +127,11 @@ public class MainMenuUIManager : MonoBehaviour {
 	public void SelectLevelNextButtonPressed(){
 		// A missing key reads as 0, so a level with no stored lock entry is playable. Only an
 		// explicit 1 shows the popup; any other value does nothing.
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 0) {
-			PlayerPrefs.SetInt ("levelSelected", (levelCount + 1));
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 0) {
+			PlayerPrefs.SetInt ("levelSelected", (levelIndex + 1));
 			PlayerPrefs.Save ();
 			Application.LoadLevel (1);
-		} else if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 1) {
+		} else if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 1) {
 			// Heading and message are set after DisplayPopUp on the same PopUpManager.
 			GameObject.Find ("PopupManager").GetComponent<PopUpManager> ().DisplayPopUp ();
 			GameObject.Find ("PopupManager").GetComponent<PopUpManager> ().popUpHeadingText.text = "Sorry";

@@ -20,9 +20,9 @@ public class PlayerDamage : MonoBehaviour {
 
 	public void OnTriggerEnter(Collider col)
 	{
-		string colliderName = col.gameObject.tag;
+		string colliderTag = col.gameObject.tag;
 
-		if (colliderName == "Enemy_bullet")
+		if (colliderTag == "Enemy_bullet")
 		{
 			GameObject.Find("ScriptManager").GetComponent<Player> ().health -= 1;
 			// Fade in over 0.65 s, then fade out after 1 s, ignoring time scale.
