@@ -18,7 +18,7 @@ public class LevelCompleted : MonoBehaviour {
 		rewardText.text = "LEVEL " + (levelCleared + 1);
 
 
-		// Worked numbers: with levelSelected 3, the text reads "LEVEL 4" and key "level4Locked" is
+		// With levelSelected 3, the text reads "LEVEL 4" and key "level4Locked" is
 		// set to 0.
 		levelCleared +=1;
 		PlayerPrefs.SetInt ("level" + levelCleared + "Locked", 0);
@@ -49,7 +49,7 @@ public class LevelCompleted : MonoBehaviour {
 	}	
 
 	public void nextMissionClicked(){
-		// Worked numbers: levelSelected 10, the last level, becomes 11 above and is capped back to 10
+		// levelSelected 10, the last level, becomes 11 above and is capped back to 10
 		// here, so Next reloads that level.
 		if (levelCleared > 10) {
 			levelCleared = 10;

@@ -14,7 +14,7 @@ public class MainGameUIManager : MonoBehaviour {
 		// Music is off during play; the win, lose and main-menu paths turn it back on.
 		GameObject.Find ("MusicManager").GetComponent<MusicManager>().pauseMusic ();
 
-		// Worked numbers: a stored level time of 90 shows as "01:30".
+		// A stored level time of 90 shows as "01:30".
 		string minutes = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetFloat ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  / 60)).ToString("00"); 
 		string seconds = Mathf.Abs(Mathf.Floor(PlayerPrefs.GetFloat ("level" + PlayerPrefs.GetInt ("levelSelected") + "Time")  % 60)).ToString("00");
 		string displayTime = minutes+ ":" + seconds;
@@ -30,7 +30,7 @@ public class MainGameUIManager : MonoBehaviour {
 		// Saved every frame so the lose screen, a different scene, can read the time spent.
 		PlayerPrefs.SetFloat("timeSpentInGame",timeSpend);
 		PlayerPrefs.Save ();
-		// Worked numbers: a timer of 75.4 shows as "01:15".
+		// A timer of 75.4 shows as "01:15".
 		string minutes = Mathf.Abs(Mathf.Floor(timer / 60)).ToString("00"); 
 		string seconds = Mathf.Abs(Mathf.Floor(timer % 60)).ToString("00");
 		string displayTime = minutes+ ":" + seconds;

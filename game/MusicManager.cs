@@ -51,7 +51,7 @@ public class MusicManager : MonoBehaviour {
 
 	public void changeMusic(){
 		GetComponent<AudioSource>().Stop ();
-		// Worked numbers: advances and wraps, so with 3 songs index 2 goes back to 0.
+		// Advances and wraps, so with 3 songs index 2 goes back to 0.
 		if (currentSong < songs.Length -1) {
 			currentSong++;
 		} else {

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// One short test a job of ../shared/jobs.md, typed through the host's scenes, then the rules that
+/// One short test a job of the game, typed through the host's scenes, then the rules that
 /// the jobs rest on. Each starts from cleared PlayerPrefs in the temporary folder.
 public class JobTests
 {
